@@ -64,13 +64,18 @@ namespace KGnPbcajBD
 
 
         /// <summary>
-        /// Stores both arguments for later reconnects, then opens a new channel through
-        /// ServiceWrapper. The previous channel is replaced but is not closed here.
+        /// Stores both arguments for later reconnects, then aborts the previous channel and opens a
+        /// new one through ServiceWrapper.
         /// </summary>
         public void Set_Appserver(string valueA, string valueB)
         {
             g_valueA = valueA;
             g_valueB = valueB;
+
+            if (com != null)
+            {
+                ((System.ServiceModel.IClientChannel)com).Abort();
+            }
 
             com = new KactusDiscovery.ServiceWrapper<KGnPbcajBD.ServiceReference.IKGnPbcajWCF>(valueA, valueB).Channel;
         }
@@ -121,16 +126,10 @@ namespace KGnPbcajBD
             }
             catch (System.TimeoutException ex1)
             {
+                // The server may already have applied the delta, so it is not sent again: the
+                // channel is rebuilt for the next call and the timeout is reported.
                 InicializaServer();
-                Resultado = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (Resultado == null)
-                {
-                    return DBNull.Value;
-                }
-                else
-                {
-                    return Resultado;
-                }
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + Message);
             }
             catch (Exception ex)
             {
@@ -253,7 +252,7 @@ namespace KGnPbcajBD
             catch (System.ServiceModel.CommunicationException ex1)
             {
                 // A communication failure triggers one reconnect and retry. A timeout, unlike in
-                // AS_ApplyUpdates, is reported straight away with the inactivity message.
+                // AS_GetRecords, is reported straight away with the inactivity message.
                 InicializaServer();
                 return com.AS_DataRequest(ProviderName, Parametros);
             }
@@ -643,9 +642,9 @@ namespace KGnPbcajBD
         }
 
         /// <summary>
-        /// EjecutarSQL reconnects once on either a communication failure or a timeout. The SQL is
-        /// sent again after the relogin, so the same statement may run twice if the first attempt
-        /// reached the server.
+        /// EjecutarSQL reconnects once on either a communication failure or a timeout. After a
+        /// communication failure the SQL is sent again after the relogin. After a timeout the
+        /// server may already have run it, so it is not sent again and the timeout is reported.
         /// </summary>
         public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError)
         {
@@ -686,16 +685,7 @@ namespace KGnPbcajBD
             catch (System.TimeoutException ex1)
             {
                 InicializaServer();
-                object[] Parametros;
-                Parametros = (object[])pDataIN;
-                object[] p_DataOUT;
-
-                int Resultado;
-
-                Resultado = com.EjecutarSQL(Parametros, out p_DataOUT, out pStError);
-
-                pDataOUT = p_DataOUT;
-                return Resultado;
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
             }
             catch (Exception ex)
             {

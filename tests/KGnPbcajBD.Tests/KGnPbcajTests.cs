@@ -209,6 +209,9 @@ namespace KGnPbcajBD.Tests
                 COMException inactive = Assert.Throws<COMException>(() => names.AS_GetProviderNames());
                 Assert.EndsWith("El tiempo de inactividad ha sido superado, por favor ingrese nuevamente", inactive.Message);
 
+                // A timed-out write may have reached the server, so it is reported and not sent again.
+                COMException timedOut = Assert.Throws<COMException>(() => KGnPbcajTests.Store(updates, "sucursales", "1;Norte"));
+                Assert.StartsWith("System.TimeoutException", timedOut.Message);
                 KGnPbcajTests.Store(updates, "sucursales", "1;Norte");
                 int recsOut;
                 object filter = "";
@@ -216,6 +219,8 @@ namespace KGnPbcajBD.Tests
                 Assert.Equal("1;Norte", records.AS_GetRecords("sucursales", -1, out recsOut, 0, "", ref filter, ref ownerData));
                 object dataOut;
                 string error;
+                timedOut = Assert.Throws<COMException>(() => sql.EjecutarSQL(new object[] { "SELECT 1", "y" }, out dataOut, out error));
+                Assert.StartsWith("System.TimeoutException  ", timedOut.Message);
                 Assert.Equal(0, sql.EjecutarSQL(new object[] { "SELECT 1", "y" }, out dataOut, out error));
                 Assert.Equal(new object[] { "y" }, (object[])dataOut);
             }
