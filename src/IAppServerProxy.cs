@@ -14,7 +14,7 @@ namespace KGnPbcajBD
         /// <summary>
         /// Must be called first. It opens the channel that every other member uses.
         /// </summary>
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string baseAddress, string serviceName);
 
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
 

@@ -35,8 +35,8 @@ namespace KGnPbcajBD
         private object g_data_out;
         private string g_Txterror;
 
-        private string g_valueA;
-        private string g_valueB;
+        private string g_baseAddress;
+        private string g_serviceName;
 
         public KGnPbcaj()
 		{
@@ -53,7 +53,7 @@ namespace KGnPbcajBD
         {
             // The channel must be rebuilt before logging in, because a faulted session channel
             // cannot carry another call.
-            this.Set_Appserver(this.g_valueA, this.g_valueB);
+            this.Set_Appserver(this.g_baseAddress, this.g_serviceName);
             // This writes into the shared fields, so a relogin overwrites the output and error
             // text from the caller's own earlier login.
             if (this.ProgramLogin(this.g_data_in, out this.g_data_out, out this.g_Txterror) == 1)
@@ -67,17 +67,17 @@ namespace KGnPbcajBD
         /// Stores both arguments for later reconnects, then aborts the previous channel and opens a
         /// new one through ServiceWrapper.
         /// </summary>
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string baseAddress, string serviceName)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_baseAddress = baseAddress;
+            g_serviceName = serviceName;
 
             if (com != null)
             {
                 ((System.ServiceModel.IClientChannel)com).Abort();
             }
 
-            com = new KactusDiscovery.ServiceWrapper<KGnPbcajBD.ServiceReference.IKGnPbcajWCF>(valueA, valueB).Channel;
+            com = new KactusDiscovery.ServiceWrapper<KGnPbcajBD.ServiceReference.IKGnPbcajWCF>(baseAddress, serviceName).Channel;
         }
 
         /// <summary>
