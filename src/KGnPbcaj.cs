@@ -20,7 +20,7 @@ namespace KGnPbcajBD
         /// communication failure is reported without a retry. Callers that show or match the
         /// message depend on its wording.
         /// </summary>
-        private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+        private string InactivityMessage = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
         /// <summary>
         /// Session-bound WCF channel, since the contract requires a session. It is replaced on
         /// every Set_Appserver call, including the reconnect inside InicializaServer.
@@ -129,7 +129,7 @@ namespace KGnPbcajBD
                 // The server may already have applied the delta, so it is not sent again: the
                 // channel is rebuilt for the next call and the timeout is reported.
                 InicializaServer();
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + InactivityMessage);
             }
             catch (Exception ex)
             {
@@ -258,7 +258,7 @@ namespace KGnPbcajBD
             }
             catch (System.TimeoutException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + InactivityMessage);
             }
             catch (Exception ex)
             {
@@ -287,7 +287,7 @@ namespace KGnPbcajBD
             }
             catch (System.TimeoutException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + InactivityMessage);
             }
             catch (Exception ex)
             {
@@ -316,7 +316,7 @@ namespace KGnPbcajBD
             }
             catch (System.TimeoutException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + InactivityMessage);
             }
             catch (Exception ex)
             {
@@ -345,7 +345,7 @@ namespace KGnPbcajBD
             }
             catch (System.TimeoutException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + InactivityMessage);
             }
             catch (Exception ex)
             {
@@ -377,7 +377,7 @@ namespace KGnPbcajBD
             }
             catch (System.TimeoutException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + InactivityMessage);
             }
             catch (Exception ex)
             {
@@ -475,11 +475,11 @@ namespace KGnPbcajBD
             }
             catch (System.ServiceModel.CommunicationException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + InactivityMessage);
             }
             catch (System.TimeoutException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + InactivityMessage);
             }
             catch (Exception ex)
             {
@@ -503,11 +503,11 @@ namespace KGnPbcajBD
             {
                 // From here on the type name and the message are separated by two spaces, unlike
                 // the AS_ methods.
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + InactivityMessage);
             }
             catch (System.TimeoutException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + InactivityMessage);
             }
             catch (Exception ex)
             {
@@ -529,11 +529,11 @@ namespace KGnPbcajBD
             }
             catch (System.ServiceModel.CommunicationException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + InactivityMessage);
             }
             catch (System.TimeoutException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + InactivityMessage);
             }
             catch (Exception ex)
             {
@@ -566,11 +566,11 @@ namespace KGnPbcajBD
             }
             catch (System.ServiceModel.CommunicationException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + InactivityMessage);
             }
             catch (System.TimeoutException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + InactivityMessage);
             }
             catch (Exception ex)
             {
@@ -599,11 +599,11 @@ namespace KGnPbcajBD
             }
             catch (System.ServiceModel.CommunicationException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + InactivityMessage);
             }
             catch (System.TimeoutException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + InactivityMessage);
             }
             catch (Exception ex)
             {
@@ -628,11 +628,11 @@ namespace KGnPbcajBD
             }
             catch (System.ServiceModel.CommunicationException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + InactivityMessage);
             }
             catch (System.TimeoutException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + InactivityMessage);
             }
             catch (Exception ex)
             {
@@ -685,7 +685,7 @@ namespace KGnPbcajBD
             catch (System.TimeoutException ex1)
             {
                 InicializaServer();
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + InactivityMessage);
             }
             catch (Exception ex)
             {
