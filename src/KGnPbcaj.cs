@@ -108,7 +108,7 @@ namespace KGnPbcajBD
                 System.Runtime.InteropServices.COMException ex2 = new System.Runtime.InteropServices.COMException(ex.Message);
                 throw ex2;
             }
-            catch (System.ServiceModel.CommunicationException ex1)
+            catch (System.ServiceModel.CommunicationException)
             {
                 // Reconnects and logs in once, then retries the call exactly once. If the retry
                 // fails, that exception escapes this catch unwrapped and is not converted to a
@@ -196,7 +196,7 @@ namespace KGnPbcajBD
                 System.Runtime.InteropServices.COMException ex2 = new System.Runtime.InteropServices.COMException(ex.Message);
                 throw ex2;
             }
-            catch (System.ServiceModel.CommunicationException ex1)
+            catch (System.ServiceModel.CommunicationException)
             {
                 // Same single reconnect-and-retry as AS_ApplyUpdates. The retry reuses Parametros,
                 // which may already have been changed by the failed call's ref argument.
@@ -206,7 +206,7 @@ namespace KGnPbcajBD
                 Params = "";
                 return Data;
             }
-            catch (System.TimeoutException ex1)
+            catch (System.TimeoutException)
             {
                 InicializaServer();
                 Data = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref Parametros, ref OwnerData);
@@ -249,7 +249,7 @@ namespace KGnPbcajBD
                 System.Runtime.InteropServices.COMException ex2 = new System.Runtime.InteropServices.COMException(ex.Message);
                 throw ex2;
             }
-            catch (System.ServiceModel.CommunicationException ex1)
+            catch (System.ServiceModel.CommunicationException)
             {
                 // A communication failure triggers one reconnect and retry. A timeout, unlike in
                 // AS_GetRecords, is reported straight away with the inactivity message.
@@ -280,7 +280,7 @@ namespace KGnPbcajBD
                 System.Runtime.InteropServices.COMException ex2 = new System.Runtime.InteropServices.COMException(ex.Message);
                 throw ex2;
             }
-            catch (System.ServiceModel.CommunicationException ex1)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_GetProviderNames();
@@ -309,7 +309,7 @@ namespace KGnPbcajBD
                 System.Runtime.InteropServices.COMException ex2 = new System.Runtime.InteropServices.COMException(ex.Message);
                 throw ex2;
             }
-            catch (System.ServiceModel.CommunicationException ex1)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_GetParams(ProviderName, ref OwnerData);
@@ -338,7 +338,7 @@ namespace KGnPbcajBD
                 System.Runtime.InteropServices.COMException ex2 = new System.Runtime.InteropServices.COMException(ex.Message);
                 throw ex2;
             }
-            catch (System.ServiceModel.CommunicationException ex1)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
@@ -666,7 +666,7 @@ namespace KGnPbcajBD
                 System.Runtime.InteropServices.COMException ex2 = new System.Runtime.InteropServices.COMException(ex.Message);
                 throw ex2;
             }
-            catch (System.ServiceModel.CommunicationException ex1)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 // The input is cast again here because the Parametros from the try block is out of
